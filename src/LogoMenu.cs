@@ -33,6 +33,9 @@ public class LogoMenu : MonoBehaviour
         sceneSwapTime = Time.time + 1.1f;
         LogoKilled = true;
       }
+    } else if (Time.time > sceneSwapTime) {
+      done = true;
+      SwapScene();
     }
   }
 
