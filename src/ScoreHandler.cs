@@ -47,6 +47,8 @@ public class ScoreHandler : MonoBehaviour
 		{
 			HighScore = Score;
 		}
+		// The tweet reads the best from User.HighScore.
+		User.HighScore = HighScore;
 		
 		GameObject.Find( "LabelScore" ).GetComponent< UILabel >().text = "Score: " + Score.ToString();
 		GameObject.Find( "LabelHighScore" ).GetComponent< UILabel >().text = "Best: " + HighScore.ToString();
