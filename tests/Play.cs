@@ -46,6 +46,20 @@ static class Play
 		Run("wait 6");
 	}
 
+	/// <summary>What the commands print: addresses opened, boards and achievements shown.</summary>
+	public static string Printed(params string[] commands)
+	{
+		var output = new StringWriter();
+		TextWriter old = Console.Out;
+		Console.SetOut(output);
+		try {
+			Run(commands);
+		} finally {
+			Console.SetOut(old);
+		}
+		return output.ToString();
+	}
+
 	public static T Get<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();
