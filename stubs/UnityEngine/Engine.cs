@@ -56,7 +56,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>One frame: due callbacks, Start for new behaviours, one physics step, Update,
-		/// pending destroys, then a pending LoadLevel.</summary>
+		/// pending destroys, then a pending LoadLevel. Start comes before the physics step, as in
+		/// Unity, so a body that starts inside a trigger meets started scripts.</summary>
 		public static void Frame()
 		{
 			foreach (var call in later.ToArray()) {
