@@ -20,10 +20,9 @@ static class Levels
 			BuildGame();
 	}
 
-	static GameObject Obj(string name, float x = 0, float y = 0, GameObject parent = null)
+	static GameObject Obj(string name, GameObject parent = null)
 	{
 		var o = new GameObject(name);
-		o.transform.position = new Vector3(x, y, 0);
 		if (parent != null)
 			o.transform.parent = parent.transform;
 		return o;
@@ -31,19 +30,19 @@ static class Levels
 
 	static UIButton Button(string name, Action click, GameObject parent = null)
 	{
-		UIButton b = Obj(name, parent: parent).AddComponent<UIButton>();
+		UIButton b = Obj(name, parent).AddComponent<UIButton>();
 		b.onClick = click;
 		return b;
 	}
 
 	static UILabel Label(string name, GameObject parent = null)
 	{
-		return Obj(name, parent: parent).AddComponent<UILabel>();
+		return Obj(name, parent).AddComponent<UILabel>();
 	}
 
 	static tk2dTextMesh Text(string name, GameObject parent = null)
 	{
-		GameObject o = Obj(name, parent: parent);
+		GameObject o = Obj(name, parent);
 		o.AddComponent<Renderer>();
 		return o.AddComponent<tk2dTextMesh>();
 	}

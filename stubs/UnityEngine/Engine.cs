@@ -230,7 +230,6 @@ namespace UnityEngine
 
 	public class PlayerPrefsException : Exception
 	{
-		public PlayerPrefsException(string message) : base(message) { }
 	}
 
 	/// <summary>The player log: standard error.</summary>
