@@ -87,6 +87,7 @@ public static class Program
 			var button = o.GetComponent<UIButton>();
 			var toggle = o.GetComponent<UIToggle>();
 			var tween = o.GetComponent<UITweener>();
+			var barrel = o.GetComponent<Barrel>();
 			if (label != null)
 				s.AppendLine("text " + o.name + ": " + label.text);
 			if (mesh != null && o.renderer.enabled)
@@ -101,8 +102,8 @@ public static class Program
 				s.AppendLine("tween " + o.name + ": " + (tween.tweenFactor == 1 ? "in" : tween.tweenFactor == 0 ? "out" : tween.tweenFactor.ToString("F2", CultureInfo.InvariantCulture)));
 			if (o.GetComponent<Bird>() != null)
 				s.AppendLine("bird " + o.transform.position + (o.transform.parent != null ? " in barrel " + o.transform.parent.GetComponent<Barrel>().Number : ""));
-			if (o.GetComponent<Barrel>() != null)
-				s.AppendLine("barrel " + o.GetComponent<Barrel>().Number + " " + o.transform.position + " angle " + Angle(o.transform.rotation).ToString("F0", CultureInfo.InvariantCulture) + (o.GetComponent<Barrel>().Move ? " moving" : ""));
+			if (barrel != null)
+				s.AppendLine("barrel " + barrel.Number + " " + o.transform.position + " angle " + Angle(o.transform.rotation).ToString("F0", CultureInfo.InvariantCulture) + (barrel.Move ? " moving" : ""));
 			if (o.tag == "MainCamera")
 				s.AppendLine("camera " + o.transform.position);
 		}
