@@ -184,7 +184,7 @@ namespace UnityEngine
 
 	public class Camera : Component
 	{
-		public static Camera main { get { GameObject o = Engine.objects.Find(g => g.tag == "MainCamera" && g.activeInHierarchy); return o == null ? null : o.GetComponent<Camera>(); } }
+		public static Camera main { get { GameObject[] found = GameObject.FindGameObjectsWithTag("MainCamera"); return found.Length == 0 ? null : found[0].GetComponent<Camera>(); } }
 	}
 
 	/// <summary>No sound is made.</summary>
