@@ -101,7 +101,7 @@ public class ScoreHandler : MonoBehaviour
     {
         if ( l > -1 )
         {
-            livesText.renderer.enabled = false;
+            livesText.renderer.enabled = true;
         }
         else
         {

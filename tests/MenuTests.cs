@@ -111,12 +111,14 @@ public class MenuTests
 	public void TheDebugMenuSetsTheGamesValuesAndKeepsThemOnANewVisit()
 	{
 		Play.Start(debug: true);
-		Play.Run("wait 0.1", "slide Force 0.5", "slide Gravity 0.5", "click Music", "click Start", "wait 0.1");
+		Play.Run("wait 0.1", "slide Force 0.5", "slide Gravity 0.5", "slide Lives 0.3", "click Music", "click Start", "wait 0.1");
 		Assert.Equal(1, Application.loadedLevel);
 		Play.Run("click Play", "wait 0.5");
 		Assert.Equal(50000, Play.Bird.MaxForce);
 		Assert.Equal(-1500, Physics.gravity.y);
 		Assert.True(Play.Get<AudioSource>("AudioObject").isPlaying);
+		Assert.True(GameObject.Find("LivesText").renderer.enabled);
+		Assert.Equal("Lives: 3", Play.Get<tk2dTextMesh>("LivesText").text);
 		Play.Run("click Menu", "wait 0.1", "click Play", "wait 0.1");
 		Assert.Equal(50000, Play.Bird.MaxForce);
 
