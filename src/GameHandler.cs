@@ -269,9 +269,9 @@ public class GameHandler : MonoBehaviour {
 			LastBarrelX = 625;
 		}
 
-		// Move chance is moveChance plus score/4, capped at 75. With 20 and score 40, rolls 71..99
-		// pass, about 29%.
-		bool b = Random.Range (0, 100) > 100 - Mathf.Clamp(moveChance + score/4,0,75);
+		// Move chance is moveChance plus score/4 when moveIncrease is set, capped at 75. With 20 and
+		// score 40, rolls 71..99 pass, about 29%.
+		bool b = Random.Range (0, 100) > 100 - Mathf.Clamp(moveChance + (moveIncrease ? score/4 : 0),0,75);
 		if (_init) {
 			b = false;
 		}
