@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class AdHandler : MonoBehaviour
 {
-    public AdHandler()
-    {
-    }
-
     /// <summary>
     /// Unity calls this once, before this object's first frame.
     /// </summary>
