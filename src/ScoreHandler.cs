@@ -32,7 +32,7 @@ public class ScoreHandler : MonoBehaviour
 		}
 		
 		GameObject playHandler = GameObject.Find( "PlayHandler" );
-	    if (!(playHandler == null))
+	    if ( playHandler != null )
 	    {
 	    	PlayHandler = playHandler.GetComponent<GooglePlayHandler>();
 	    }
@@ -86,10 +86,7 @@ public class ScoreHandler : MonoBehaviour
 	
 	void Update()
 	{
-		// This local shadows the field; this.text is the text mesh.
-		string text = "Score: " + Score + "\nBest: " + HighScore;
-		
-		this.text.text = text;
+		text.text = "Score: " + Score + "\nBest: " + HighScore;
 	}
 	
 	public void AddScore( int s )
