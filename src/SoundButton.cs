@@ -22,7 +22,7 @@ public class SoundButton : MonoBehaviour
 	{
 		// Anything above 0.5 counts as on, which matches the 0.7 and 0.0 that OnPressed sets.
 		bOn = GameObject.Find( "AudioManager" ).GetComponent<AudioManager>().Music.volume 
-				> 0.5f ? true : false;
+				> 0.5f;
 
         Debug.Log( "Volume is " + GameObject.Find( "AudioManager" ).GetComponent<AudioManager>().Music.volume + " bOn is : " + bOn );
 		UpdateSprite();
