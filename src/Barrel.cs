@@ -55,7 +55,7 @@ public class Barrel : MonoBehaviour {
 						}
 					}
 				// Eased 0→1→0 over one cycle: t 0.5 is MaxHeight, t 0 or 1 is MinHeight.
-				float a = 1-(Mathf.Cos (t*3.1415927f*2f) * 0.5f + 0.5f);
+				float a = 1-(Mathf.Cos (t*Mathf.PI*2f) * 0.5f + 0.5f);
 				WantMove = this.transform.position;
 				WantMove.y = (MaxHeight - MinHeight) * a + MinHeight;
 			}
