@@ -93,14 +93,13 @@ public class Bird : MonoBehaviour {
 		rigidbody.isKinematic = false;
 		GameObject.Find("GameHandler").GetComponent<GameHandler>().HideTapAnim();
 	}
-	void MoveToBarrel(Transform t,float time){
+	void MoveToBarrel(Transform t,float rate){
 		Vector3 v = t.position;
 		v.z = 0.1f;
-		float f = time / 1f;
 		// LerpDelta rises 2 per second, so the pull ends after about half a second. The bird is
 		// then hidden inside the barrel.
 		if (LerpDelta < 1) {
-			LerpDelta += Time.deltaTime * f;
+			LerpDelta += Time.deltaTime * rate;
 			this.transform.position = Vector3.Lerp (this.transform.position, v, LerpDelta);
 		} 
 		else {
