@@ -50,10 +50,10 @@ public class GameHandler : MonoBehaviour {
 		}
 		// Scene-placed barrels also need their Shoot event wired to OnAnimTrigger, or firing from
 		// them never launches the bird.
-		GameObject[] temp = GameObject.FindGameObjectsWithTag ("Barrel");
-		for (int i = 0; i < temp.Length; i++) {
-			Barrels.Add(temp[i]);
-			temp[i].GetComponent<tk2dSpriteAnimator>().AnimationEventTriggered += OnAnimTrigger;
+		GameObject[] sceneBarrels = GameObject.FindGameObjectsWithTag ("Barrel");
+		for (int i = 0; i < sceneBarrels.Length; i++) {
+			Barrels.Add(sceneBarrels[i]);
+			sceneBarrels[i].GetComponent<tk2dSpriteAnimator>().AnimationEventTriggered += OnAnimTrigger;
 		}
 
 
@@ -81,29 +81,23 @@ public class GameHandler : MonoBehaviour {
 	/// right, x scaled by 0.8, y fixed at 390.
 	/// </summary>
 	void SetTutorialPoint(){
-		Transform b, c;
-		Vector3 v = Vector3.zero;
-		Transform [] a = new Transform[2];
+		Transform left, right;
 		if (Barrels [0].transform.position.x < Barrels [1].transform.position.x) {
-			b = Barrels [0].transform;
+			left = Barrels [0].transform;
 		} else {
-			b = Barrels [1].transform;
+			left = Barrels [1].transform;
 		}
 
 		if (Barrels [0].transform.position.x > Barrels [1].transform.position.x) {
-			c = Barrels [0].transform;
+			right = Barrels [0].transform;
 		} else {
-			c = Barrels [1].transform;
+			right = Barrels [1].transform;
 		}
 
-		a [0] = b;
-		a [1] = c;
-
-		v = (a[1].position - a[0].position)*0.75f + a[0].position;
+		Vector3 v = (right.position - left.position)*0.75f + left.position;
 		v.z = -0.1f;
 		v *= 0.8f;
-		float aspect = 1.5f;
-		float curAspect = (float)Screen.width/(float)Screen.height;
+		float curAspect = (float)Screen.width/Screen.height;
 		v.y = 390;
 		Debug.Log (curAspect + " " + v.y);
 		TapAnim.transform.position = v;		
@@ -271,12 +265,12 @@ public class GameHandler : MonoBehaviour {
 
 		// Move chance is moveChance plus score/4 when moveIncrease is set, capped at 75. With 20 and
 		// score 40, rolls 71..99 pass, about 29%.
-		bool b = Random.Range (0, 100) > 100 - Mathf.Clamp(moveChance + (moveIncrease ? score/4 : 0),0,75);
+		bool move = Random.Range (0, 100) > 100 - Mathf.Clamp(moveChance + (moveIncrease ? score/4 : 0),0,75);
 		if (_init) {
-			b = false;
+			move = false;
 		}
 
-		GameObject go = Instantiate (b == true ? BarrelMovePrefab : BarrelPrefab, new Vector3 (x, y, -0.5f), Quaternion.identity) as GameObject;
+		GameObject go = Instantiate (move ? BarrelMovePrefab : BarrelPrefab, new Vector3 (x, y, -0.5f), Quaternion.identity) as GameObject;
 		Barrels.Add (go);
 		go.GetComponent<Barrel>().Number = BarrelNumber;
 		BarrelNumber++;
@@ -285,9 +279,9 @@ public class GameHandler : MonoBehaviour {
 		go.GetComponent<Barrel>().Init (50+score*2);
 		go.GetComponent<tk2dSpriteAnimator>().AnimationEventTriggered += OnAnimTrigger;
 	}
-	void OnAnimTrigger(tk2dSpriteAnimator a, tk2dSpriteAnimationClip c, int i){
+	void OnAnimTrigger(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frame){
 		// Any barrel's Shoot event launches the bird with the stored aim and re-enables input.
-		if (c.name == "Shoot") {
+		if (clip.name == "Shoot") {
 			bird.Fire(aim);
 			Fired = false;
 			TapDown = false;
