@@ -6,7 +6,7 @@ public class GooglePlayHandler : MonoBehaviour
   public UITweener bgTween;
   public MenuHandler menuHandler;
 
-  public bool SwithToPortrait;
+  public bool SwitchToPortrait;
   public static bool InitialSignIn = false;
   private float signInTime = 10f;
   private bool bSingle;
@@ -116,7 +116,7 @@ public class GooglePlayHandler : MonoBehaviour
     if (!isSignedIn())
       return;
 
-    //// Post score
+    // Post score
     Social.ReportScore(Score, "YOUR_LEADERBOARD_ID", (success) =>
       {
         Debug.Log("Score posted succes = " + success);
@@ -139,13 +139,13 @@ public class GooglePlayHandler : MonoBehaviour
 
   private void OnShowLeaderboards()
   {
-    SwithToPortrait = true;
+    SwitchToPortrait = true;
     ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
   }
 
   private void OnShowAchieve()
   {
-    SwithToPortrait = true;
+    SwitchToPortrait = true;
     Social.ShowAchievementsUI();
   }
 

@@ -116,7 +116,7 @@ public class MenuHandler : MonoBehaviour
         if ( pause )
         {
             // If the switch is set, reset the orientation
-            if ( playHandler.SwithToPortrait )
+            if ( playHandler.SwitchToPortrait )
             {
                 Screen.orientation = ScreenOrientation.Portrait;
             }
@@ -130,7 +130,7 @@ public class MenuHandler : MonoBehaviour
 
             if ( playHandler != null )
             {
-                playHandler.SwithToPortrait = false;
+                playHandler.SwitchToPortrait = false;
             }
         }
     }

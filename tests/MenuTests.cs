@@ -81,7 +81,7 @@ public class MenuTests
 		Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
 		Play.Run("resume");
 		Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
-		Assert.False(Play.Get<GooglePlayHandler>("PlayHandler").SwithToPortrait);
+		Assert.False(Play.Get<GooglePlayHandler>("PlayHandler").SwitchToPortrait);
 	}
 
 	[Fact]
