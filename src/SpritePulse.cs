@@ -19,14 +19,14 @@ public class SpritePulse : MonoBehaviour
 	private float t;
 	
 	/// <summary>
-	/// The x.
+	/// The sprite's x scale at Start.
 	/// </summary>
-	private float x;
+	private float originalScaleX;
 
     /// <summary>
-    /// The y.
+    /// The sprite's y scale at Start.
     /// </summary>
-	private float y;
+	private float originalScaleY;
 	
 	/// <summary>
 	/// The pulse time.
@@ -75,9 +75,9 @@ public class SpritePulse : MonoBehaviour
 		
 		per = SizeDeltaPercentage / 100.0f;
 		
-		x = transform.localScale.x;
+		originalScaleX = transform.localScale.x;
 		
-		y = transform.localScale.y;
+		originalScaleY = transform.localScale.y;
 	}
 	
 	/// <summary>
@@ -112,8 +112,8 @@ public class SpritePulse : MonoBehaviour
 										( 0.5f * Mathf.Cos( t * Mathf.PI * 2 ) + 0.5f ) ) * per );
 		
 				// Based on the scale captured in Start; z is left as is.
-				transform.localScale = new Vector3( x *  res , 
-													y *  res , 
+				transform.localScale = new Vector3( originalScaleX *  res , 
+													originalScaleY *  res , 
 													transform.localScale.z );
 			}
 		}
