@@ -17,19 +17,15 @@ public class User
 	
 	public static string EncryptScore( int s )
 	{
-		string strs = string.Empty;
-		
 		// Digits of s * 769 + 10001, each mapped to a symbol; 0 gives 10001, stored as "iRRRi".
 		// This fits in an int only for s up to 2,792,553.
-		strs = ( s * 769 + 10001 ).ToString();
+		string digits = ( s * 769 + 10001 ).ToString();
 		
 		string strEncrypt = string.Empty;
 		
-		char[] chars = strs.ToCharArray();
-		
-		for ( int i = 0 ; i < strs.Length ; ++i )
+		for ( int i = 0 ; i < digits.Length ; ++i )
 		{
-			strEncrypt += EncryptDigit( chars[ i ] );
+			strEncrypt += EncryptDigit( digits[ i ] );
 		}
 		
 		return strEncrypt;
@@ -37,17 +33,15 @@ public class User
 	
 	public static int DecryptScore( string s )
 	{
-		char[] chars = s.ToCharArray();
-		
-		string check = string.Empty;
+		string digits = string.Empty;
 		
 		for ( int i = 0 ; i < s.Length ; ++i )
 		{
-			check += DecryptDigit( chars[ i ] );
+			digits += DecryptDigit( s[ i ] );
 		}
 		
 		// Symbols outside the table map to an empty string and are dropped before parsing.
-		int score = int.Parse( check );
+		int score = int.Parse( digits );
 		
 		score = ( score - 10001 ) / 769;
 		
