@@ -45,16 +45,16 @@ public class AudioManager : MonoBehaviour {
 		Music.Play ();
 	}
 
-	public void PlaySound(string a){
-		if ( a == "Cannon") {
+	public void PlaySound(string sound){
+		if ( sound == "Cannon") {
 			CannonSound.Play ();
 		}
 
-		if(a == "GameOver"){
+		if(sound == "GameOver"){
 			GameOver.Play();
 		}
 
-		if (a == "Button") {
+		if (sound == "Button") {
 			Button.Play ();
 		}
 	}
